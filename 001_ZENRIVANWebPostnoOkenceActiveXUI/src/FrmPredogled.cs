@@ -397,6 +397,14 @@ namespace ZENRIVAN.WebPostnoOkence.ActiveX.UI
         }
 
         /// <summary>
+        /// Setting flag to 1 ends the first wait loop in PrintSync.
+        /// </summary>
+        private void wb_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
+        {
+            flag = 1;
+        }
+
+        /// <summary>
         /// Setting flag to 2 ends the second wait loop in PrintSync.
         /// </summary>
         private void comWb_PrintTemplateTeardown(object pDisp)

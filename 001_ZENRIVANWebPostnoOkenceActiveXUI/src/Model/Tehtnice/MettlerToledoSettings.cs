@@ -1,0 +1,9 @@
+namespace ZENRIVAN.WebPostnoOkence.ActiveX.Model.Tehtnice
+{
+    /// <summary>
+    /// Nastavitve tehtnice Mettler Toledo
+    /// </summary>
+    public class MettlerToledoSettings : TehtnicaSettings
+    {
+    }
+}
