@@ -36,6 +36,8 @@ namespace Tests
                 Assert.IsNotNull(Postavka(frm, "PDF"));
                 Assert.AreEqual("PDF", Orodje(frm, "TxtTiskalnik").Text);
                 Assert.AreEqual("1", Orodje(frm, "txtKopijeSt").Text);
+                Orodje(frm, "txtKopijeSt").Text = "";
+                Assert.DoesNotThrow(delegate { Orodje(frm, "btnTiskaj").PerformClick(); });
                 Assert.AreEqual(FormBorderStyle.Sizable, frm.FormBorderStyle);
                 Assert.IsNotNull(frm.Controls["toolStrip1"].BackgroundImage);
             });
@@ -97,6 +99,17 @@ namespace Tests
             {
                 Assert.AreEqual("prej " + ime, Registry.GetValue(PAGE_SETUP_KEY, ime, null));
             }
+        }
+
+        /// <summary>
+        /// Nastavitve brez tiskalnika: tiskanje pride do WebBrowser.Print.
+        /// </summary>
+        [Test]
+        public void TiskanjeBrezTiskalnika()
+        {
+            string nastavitve = Convert.ToBase64String(Encoding.UTF8.GetBytes("<WebNastavitve><PeriferneNaprave /></WebNastavitve>"));
+
+            Assert.Throws<NotImplementedException>(delegate { new FrmPredogled().InitTiskanje("<html></html>", nastavitve); });
         }
 
         /// <summary>

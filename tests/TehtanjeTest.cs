@@ -96,13 +96,29 @@ namespace Tests
         }
 
         /// <summary>
-        /// Nastavitve z enim vnosom tehtnice, base64 kot jih poda spletna stran; ZacniTehtanje.
+        /// Isti Tehtanje dobi nastavitve drugega modela: vrata so iz novih nastavitev (9600), ne iz prejšnjih (4800).
         /// </summary>
-        private Tehtanje Zacni(string aModel, string aNastavitve)
+        [Test]
+        public void ZamenjavaModela()
+        {
+            foreach (string prej in new[] { "LibelaELSISettings", "MettlerToledoViperSW3Setting" })
+            {
+                Tehtanje tehtanje = Zacni(prej.Replace("Settings", "").Replace("Setting", ""), NastavitvePorta(prej).Replace("9600", "4800"));
+                Zacni("MettlerToledo", NastavitvePorta("MettlerToledoSettings"), tehtanje);
+
+                Assert.AreEqual(9600, tehtanje.SerialPort.BaudRate, prej);
+                tehtanje.KoncajTehtanje();
+            }
+        }
+
+        /// <summary>
+        /// Nastavitve z enim vnosom tehtnice, base64 kot jih poda spletna stran (novemu ali danemu Tehtanje); ZacniTehtanje.
+        /// </summary>
+        private Tehtanje Zacni(string aModel, string aNastavitve, Tehtanje aTehtanje = null)
         {
             string xml = "<WebNastavitve><PeriferneNaprave><PerifernaNaprava><TipPeriferije>TehtniceDjarse</TipPeriferije>"
                 + "<SistemskoIme>" + aModel + "</SistemskoIme>" + aNastavitve + "</PerifernaNaprava></PeriferneNaprave></WebNastavitve>";
-            _tehtanje = new Tehtanje();
+            _tehtanje = aTehtanje ?? new Tehtanje();
             _tehtanje.PodajNastavitve(Convert.ToBase64String(Encoding.UTF8.GetBytes(xml)));
             _tehtanje.ZacniTehtanje();
             return _tehtanje;

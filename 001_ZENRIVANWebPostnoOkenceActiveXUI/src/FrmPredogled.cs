@@ -123,7 +123,7 @@ namespace ZENRIVAN.WebPostnoOkence.ActiveX.UI
         /// <summary>
         /// Settings
         /// </summary>
-        private TiskalnikSettings _Settings;
+        private TiskalnikSettings _Settings = new TiskalnikSettings();
         #endregion
 
         #region xmlVsebina
@@ -215,7 +215,8 @@ namespace ZENRIVAN.WebPostnoOkence.ActiveX.UI
         /// <summary>
         /// Only the first peripheral device of type Tiskalnik is used. Its system name becomes the
         /// target printer and its settings XML is deserialized into TiskalnikSettings. If no such
-        /// device exists, _tiskalnik and _Settings keep their previous values.
+        /// device exists, _tiskalnik and _Settings keep their previous values (on the first call, no
+        /// printer and zero offsets).
         /// </summary>
         private void NastaviTiskalnikSettings()  
         {
@@ -331,9 +332,11 @@ namespace ZENRIVAN.WebPostnoOkence.ActiveX.UI
 
         private void toolStripButton1_Click(object sender, EventArgs e)
         {
-            // Convert.ToInt32 throws on text that is not an integer. A value of zero or less
-            // prints nothing, because the copy loop never runs.
-            TiskajHtmlDoc(_tiskalnik, _htmlVsebina, Convert.ToInt32(txtKopijeSt.Text), _encoding);
+            // Text that is not an integer prints nothing, and so does a value of zero or less,
+            // because the copy loop never runs.
+            int stKopij;
+            if (int.TryParse(txtKopijeSt.Text, out stKopij))
+                TiskajHtmlDoc(_tiskalnik, _htmlVsebina, stKopij, _encoding);
         }
 
         private const int TIME_OUT = 1500;
@@ -359,8 +362,8 @@ namespace ZENRIVAN.WebPostnoOkence.ActiveX.UI
             finally
             {
                 PoTiskanju();
+                toolStrip1.Enabled = true;
             }
-            toolStrip1.Enabled = true;
         }
 
         /// <summary>
@@ -414,7 +417,8 @@ namespace ZENRIVAN.WebPostnoOkence.ActiveX.UI
 
         /// <summary>
         /// The original values must be read before any are overwritten, otherwise PoTiskanju would
-        /// restore the new ones. Header and footer are blanked, margins come from the printer
+        /// restore the new ones. A value or key that is missing is kept as an empty string, which
+        /// PoTiskanju writes back. Header and footer are blanked, margins come from the printer
         /// settings, and shrink-to-fit is set to "no". Any exception is swallowed, so printing
         /// still proceeds with whatever was already set.
         /// </summary>
@@ -422,13 +426,13 @@ namespace ZENRIVAN.WebPostnoOkence.ActiveX.UI
         {
             try
             {
-                _originalPageHeader = Registry.GetValue(PAGE_SETUP_KEY, HEADER, string.Empty) as string;
-                _originalPageFooter = Registry.GetValue(PAGE_SETUP_KEY, FOOTER, string.Empty) as string;
-                _originalMarginLeft = Registry.GetValue(PAGE_SETUP_KEY, MARGIN_LEFT, string.Empty) as string;
-                _originalMarginTop = Registry.GetValue(PAGE_SETUP_KEY, MARGIN_TOP, string.Empty) as string;
-                _originalMarginBottom = Registry.GetValue(PAGE_SETUP_KEY, MARGIN_BOTTOM, string.Empty) as string;
-                _originalMarginRight = Registry.GetValue(PAGE_SETUP_KEY, MARGIN_RIGHT, string.Empty) as string;
-                _originalShrinkToFit = Registry.GetValue(PAGE_SETUP_KEY, DISABLE_SHRINK_TO_FIT, string.Empty) as string;
+                _originalPageHeader = Registry.GetValue(PAGE_SETUP_KEY, HEADER, string.Empty) as string ?? string.Empty;
+                _originalPageFooter = Registry.GetValue(PAGE_SETUP_KEY, FOOTER, string.Empty) as string ?? string.Empty;
+                _originalMarginLeft = Registry.GetValue(PAGE_SETUP_KEY, MARGIN_LEFT, string.Empty) as string ?? string.Empty;
+                _originalMarginTop = Registry.GetValue(PAGE_SETUP_KEY, MARGIN_TOP, string.Empty) as string ?? string.Empty;
+                _originalMarginBottom = Registry.GetValue(PAGE_SETUP_KEY, MARGIN_BOTTOM, string.Empty) as string ?? string.Empty;
+                _originalMarginRight = Registry.GetValue(PAGE_SETUP_KEY, MARGIN_RIGHT, string.Empty) as string ?? string.Empty;
+                _originalShrinkToFit = Registry.GetValue(PAGE_SETUP_KEY, DISABLE_SHRINK_TO_FIT, string.Empty) as string ?? string.Empty;
 
                 Registry.SetValue(PAGE_SETUP_KEY, HEADER, HEADER_VALUE);
                 Registry.SetValue(PAGE_SETUP_KEY, FOOTER, FOOTER_VALUE);

@@ -185,6 +185,9 @@ namespace TestiranjeWebTehtnicaFrm
             {
                 XmlSerializer serializer;
                 StringReader reader;
+                // Settings of an earlier model must not decide the port for this one.
+                _settingsLibelaELSI = null;
+                _settingsMettlerToledoViperSW3 = null;
                 if (_tehtnicaNaziv != null && _tehtnicaNaziv == "LibelaELSI")
                 {
                     _settingsLibelaELSI = new LibelaELSISettings();

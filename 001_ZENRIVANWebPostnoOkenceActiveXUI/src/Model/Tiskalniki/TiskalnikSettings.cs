@@ -11,7 +11,7 @@ namespace ZENRIVAN.WebPostnoOkence.ActiveX.Model.Tiskalniki
         /// <summary>
         /// Robovi strani (Left, Top, Right, Bottom)
         /// </summary>
-        private Margins _absolutniOdmik;
+        private Margins _absolutniOdmik = new Margins(0, 0, 0, 0);
         /// <summary>
         /// Robovi strani (Left, Top, Right, Bottom)
         /// </summary>
