@@ -119,15 +119,15 @@ namespace Tests
         public void XmlPrettyPrint()
         {
             ResourceManager viri = new ResourceManager("ZENRIVAN.WebPostnoOkence.ActiveX.Properties.Resources", typeof(FrmPredogled).Assembly);
-            XmlDocument xPath = new XmlDocument();
-            xPath.LoadXml("<?xml version=\"1.0\" encoding=\"utf-8\"?><Posiljka st=\"RR123SI\"><Naslovnik><Kraj>Ljubljana</Kraj></Naslovnik></Posiljka>");
+            XmlDocument xmlDokument = new XmlDocument();
+            xmlDokument.LoadXml("<?xml version=\"1.0\" encoding=\"utf-8\"?><Posiljka st=\"RR123SI\"><Naslovnik><Kraj>Ljubljana</Kraj></Naslovnik></Posiljka>");
             XslCompiledTransform myXslTrans = new XslCompiledTransform();
             using (MemoryStream stream = new MemoryStream(new UTF8Encoding().GetBytes(viri.GetObject("xml_pretty_print") as string)))
             {
                 myXslTrans.Load(new XmlTextReader(stream));
                 using (StringWriter resultado = new StringWriter())
                 {
-                    myXslTrans.Transform(xPath, new XmlTextWriter(resultado));
+                    myXslTrans.Transform(xmlDokument, new XmlTextWriter(resultado));
                     string html = resultado.GetStringBuilder().ToString();
                     foreach (string del in new[] { "<html", "Posiljka", "st", "RR123SI", "Naslovnik", "Kraj", "Ljubljana" })
                     {

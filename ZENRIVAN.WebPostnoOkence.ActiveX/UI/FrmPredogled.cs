@@ -293,7 +293,7 @@ namespace ZENRIVAN.WebPostnoOkence.ActiveX.UI
 
             for (int i = 0; i < DropDownTiskalniki.DropDownItems.Count; i++)
             {
-                DropDownTiskalniki.DropDownItems[i].Click += new EventHandler(FrmPredogled_Click);
+                DropDownTiskalniki.DropDownItems[i].Click += new EventHandler(Tiskalnik_Click);
 
                 if (DropDownTiskalniki.DropDownItems[i].Text == _tiskalnik)
                 {
@@ -308,7 +308,7 @@ namespace ZENRIVAN.WebPostnoOkence.ActiveX.UI
         /// Keeps exactly one marked entry: the clicked printer gets the image and becomes
         /// _tiskalnik, and every other entry's image is cleared.
         /// </summary>
-        private void FrmPredogled_Click(object sender, EventArgs e)
+        private void Tiskalnik_Click(object sender, EventArgs e)
         {
             for (int i = 0; i < DropDownTiskalniki.DropDownItems.Count; i++)
             {
@@ -330,7 +330,7 @@ namespace ZENRIVAN.WebPostnoOkence.ActiveX.UI
             Tiskaj(aTiskalnik, aVsebina, aStKopij, aEncoding);
         }
 
-        private void toolStripButton1_Click(object sender, EventArgs e)
+        private void btnTiskaj_Click(object sender, EventArgs e)
         {
             // Text that is not an integer prints nothing, and so does a value of zero or less,
             // because the copy loop never runs.
@@ -559,10 +559,10 @@ namespace ZENRIVAN.WebPostnoOkence.ActiveX.UI
                 // declaration, or with leading whitespace, is shown as HTML.
                 if (vsebinaPri5 == "<?xml")
                 {
-                    XmlDocument xPath = new XmlDocument();
+                    XmlDocument xmlDokument = new XmlDocument();
                     // With no resolver, external entities and DTDs are not fetched while loading.
-                    xPath.XmlResolver = null;
-                    xPath.LoadXml(_htmlVsebina);
+                    xmlDokument.XmlResolver = null;
+                    xmlDokument.LoadXml(_htmlVsebina);
 
                     XslCompiledTransform myXslTrans = new XslCompiledTransform();
 
@@ -574,7 +574,7 @@ namespace ZENRIVAN.WebPostnoOkence.ActiveX.UI
 
                         using (StringWriter resultado = new StringWriter())
                         {
-                            myXslTrans.Transform(xPath, new XmlTextWriter(resultado));
+                            myXslTrans.Transform(xmlDokument, new XmlTextWriter(resultado));
                             webBrowserPredogled.DocumentText = resultado.GetStringBuilder().ToString();
                         }
                     }
@@ -685,7 +685,7 @@ namespace ZENRIVAN.WebPostnoOkence.ActiveX.UI
 
         }
         int flag = 0;
-        private void toolStripButton1_Click_1(object sender, EventArgs e)
+        private void BtnIzvoziVExcel_Click(object sender, EventArgs e)
         {
             IzvoziVExcel();
         }
@@ -828,7 +828,7 @@ namespace ZENRIVAN.WebPostnoOkence.ActiveX.UI
             this.btnTiskaj.Name = "btnTiskaj";
             this.btnTiskaj.Size = new System.Drawing.Size(80, 37);
             this.btnTiskaj.Text = "Tiskaj";
-            this.btnTiskaj.Click += new System.EventHandler(this.toolStripButton1_Click);
+            this.btnTiskaj.Click += new System.EventHandler(this.btnTiskaj_Click);
             // 
             // toolStripSeparator2
             // 
@@ -845,7 +845,7 @@ namespace ZENRIVAN.WebPostnoOkence.ActiveX.UI
             this.BtnIzvoziVExcel.Name = "BtnIzvoziVExcel";
             this.BtnIzvoziVExcel.Size = new System.Drawing.Size(120, 37);
             this.BtnIzvoziVExcel.Text = "Izvozi v Excel";
-            this.BtnIzvoziVExcel.Click += new System.EventHandler(this.toolStripButton1_Click_1);
+            this.BtnIzvoziVExcel.Click += new System.EventHandler(this.BtnIzvoziVExcel_Click);
             // 
             // toolStripSeparator3
             // 
