@@ -342,14 +342,11 @@ namespace TestiranjeWebTehtnicaFrm
             // returns an empty string.
             string[] fields = Regex.Split(aVrednost, @"[^0-9\.]+");
             var tmpVrednost = string.Empty;
-            var rezultat = string.Empty;
             foreach (var f in fields)
             {
                 if (!string.IsNullOrEmpty(f))
                 {
-                    tmpVrednost = f;
-                    rezultat = tmpVrednost.Replace('.', ',');
-                    tmpVrednost = rezultat;
+                    tmpVrednost = f.Replace('.', ',');
                 }
             }
             return tmpVrednost;
@@ -384,12 +381,12 @@ namespace TestiranjeWebTehtnicaFrm
                 // The last non-empty run of digits and dots becomes the result, and the dot is
                 // kept as it is. If the input has no digits, aVrednost is never reassigned, so the
                 // raw input string is returned.
-                string[] s2 = Regex.Split(aVrednost, @"[^0-9\.]+");
-                foreach (string s3 in s2)
+                string[] fields = Regex.Split(aVrednost, @"[^0-9\.]+");
+                foreach (string f in fields)
                 {
-                    if (s3 != "")
+                    if (f != "")
                     {
-                        aVrednost = s3.Trim();
+                        aVrednost = f.Trim();
                     }
                 }
 
@@ -425,22 +422,19 @@ namespace TestiranjeWebTehtnicaFrm
                     }
                 }
 
-                var regex = @"[^0-9\.]+";
-
                 // Same last-numeric-field rule as the other models, but an input with no digits
                 // returns an empty string instead of the raw input.
-                string[] s2 = Regex.Split(aVrednost, regex);
+                string[] fields = Regex.Split(aVrednost, @"[^0-9\.]+");
                 string tmpVrednost2 = string.Empty;
-                foreach (string s3 in s2)
+                foreach (string f in fields)
                 {
-                    if (!string.IsNullOrEmpty(s3))
+                    if (!string.IsNullOrEmpty(f))
                     {
-                        tmpVrednost2 = s3;
+                        tmpVrednost2 = f;
                     }
                 }
-                aVrednost = tmpVrednost2;
                 
-                return aVrednost;
+                return tmpVrednost2;
             }
             else
             {

@@ -166,11 +166,10 @@ namespace ZENRIVAN.WebPostnoOkence.ActiveX.UI
             PodajNastavitve(aNastavitveBase64);
             NastaviTiskalnikSettings();
             NastaviMargine();
-            Encoding aEncoding = Encoding.UTF8;
-            _encoding = aEncoding;
+            _encoding = Encoding.UTF8;
             _htmlVsebina = aHtmlVsebina;
            
-            Tiskaj(_tiskalnik, aHtmlVsebina, 1, aEncoding);
+            Tiskaj(_tiskalnik, aHtmlVsebina, 1, _encoding);
         }
 
         /// <summary>
@@ -182,8 +181,7 @@ namespace ZENRIVAN.WebPostnoOkence.ActiveX.UI
             PodajNastavitve(aNastavitveBase64);
             NastaviTiskalnikSettings();
             NastaviMargine();
-            Encoding aEncoding = Encoding.UTF8;
-            _encoding = aEncoding;
+            _encoding = Encoding.UTF8;
             _htmlVsebina = aHtmlVsebina;
             InitForma();
         }
@@ -196,20 +194,10 @@ namespace ZENRIVAN.WebPostnoOkence.ActiveX.UI
         /// </summary>
         private void NastaviMargine()
         {
-            _marginBottom = VrniMargin(_Settings.AbsolutniOdmik.Bottom);
-            _marginTop = VrniMargin(_Settings.AbsolutniOdmik.Top);
-            _marginLeft = VrniMargin(_Settings.AbsolutniOdmik.Left);
-            _marginRight = VrniMargin(_Settings.AbsolutniOdmik.Right);
-
-            string newMarginTop = _marginTop.Replace(',', '.');
-            string newMarginLeft = _marginLeft.Replace(',', '.');
-            string newMarginRight = _marginRight.Replace(',', '.');
-            string newMarginBottom = _marginBottom.Replace(',', '.');
-
-            _marginTop = newMarginTop;
-            _marginLeft = newMarginLeft;
-            _marginBottom = newMarginBottom;
-            _marginRight = newMarginRight;
+            _marginBottom = VrniMargin(_Settings.AbsolutniOdmik.Bottom).Replace(',', '.');
+            _marginTop = VrniMargin(_Settings.AbsolutniOdmik.Top).Replace(',', '.');
+            _marginLeft = VrniMargin(_Settings.AbsolutniOdmik.Left).Replace(',', '.');
+            _marginRight = VrniMargin(_Settings.AbsolutniOdmik.Right).Replace(',', '.');
         }
 
         /// <summary>
